@@ -1,0 +1,44 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class CameraManager : MonoBehaviour
+{
+    bool follwing;
+    public Transform target;
+    public Animator cameraA;
+    // Start is called before the first frame update
+    void Start()
+    {
+        if(!follwing){
+            follwing =true;
+        }
+    }
+
+    /// <summary>
+    /// Plays the "active" state on the assigned camera Animator; GameManager calls this one second
+    /// after the player starts.
+    /// </summary>
+    public void ActiveCamera(){
+        cameraA.Play("active");
+    }
+    // Update is called once per frame
+    void Update()
+    {
+        if(follwing){
+            this.transform.position = target.position;
+        }
+    }
+
+    /// <summary>
+    /// Nothing shown starts this coroutine; Update already moves the camera onto the target every
+    /// frame while follwing is set.
+    /// </summary>
+    IEnumerator StartFollowing(){
+        while(follwing){
+            transform.position = target.position;
+            yield return new WaitForEndOfFrame();
+        }
+    }
+
+}
