@@ -1,11 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-public enum PlayState
-{
-    Ground,
-    Air,
-}
-
 
 public class Player : MonoBehaviour
 {
