@@ -42,14 +42,16 @@ namespace UnityEngine
         /// <summary>What was last played: the object's own sound, or the clip given.</summary>
         public string played;
 
-        public void Play() { Print(gameObject.name); }
-
-        public void PlayOneShot(AudioClip clip) { Print(clip.name); }
-
-        void Print(string sound)
+        public void Play()
         {
-            played = sound;
-            Console.WriteLine($"[sound] {gameObject.name}: {sound}");
+            played = gameObject.name;
+            Console.WriteLine($"[sound] {played}");
+        }
+
+        public void PlayOneShot(AudioClip clip)
+        {
+            played = clip.name;
+            Console.WriteLine($"[sound] {gameObject.name}: {played}");
         }
     }
 

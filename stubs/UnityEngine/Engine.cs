@@ -18,6 +18,8 @@ namespace UnityEngine
         public static List<Action> Scenes = new List<Action>();
         /// <summary>Set by Application.Quit.</summary>
         public static bool Quitting;
+        /// <summary>Every object of the scene.</summary>
+        public static IReadOnlyList<GameObject> Objects => GameObject.all;
 
         static double time;
         static int frame;
