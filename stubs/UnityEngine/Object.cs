@@ -112,7 +112,7 @@ namespace UnityEngine
         public Transform transform => gameObject.transform;
         public string tag => gameObject.tag;
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-        internal virtual Component Clone() { return (Component)MemberwiseClone(); }
+        internal Component Clone() { return (Component)MemberwiseClone(); }
     }
 
     public class Behaviour : Component { }
@@ -120,13 +120,6 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal bool started;
-
-        internal override Component Clone()
-        {
-            var c = (MonoBehaviour)base.Clone();
-            c.started = false;
-            return c;
-        }
 
         public void StartCoroutine(IEnumerator routine) { Engine.Run(this, routine); }
     }
