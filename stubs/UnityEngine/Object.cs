@@ -23,7 +23,7 @@ namespace UnityEngine
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation, Transform parent)
         {
             var map = new Dictionary<Object, Object>();
-            GameObject copy = Copy(original, map);
+            GameObject copy = Copy(original, null, map);
             foreach (Object o in map.Values)
             {
                 if (!(o is Component c) || c is Transform) continue;
@@ -36,12 +36,13 @@ namespace UnityEngine
             return copy;
         }
 
-        static GameObject Copy(GameObject original, Dictionary<Object, Object> map)
+        static GameObject Copy(GameObject original, Transform parent, Dictionary<Object, Object> map)
         {
             var go = new GameObject(original.name) { tag = original.tag };
             go.SetActive(original.activeSelf);
             map[original] = go;
             map[original.transform] = go.transform;
+            go.transform.parent = parent;
             go.transform.localPosition = original.transform.localPosition;
             go.transform.localEulerAngles = original.transform.localEulerAngles;
             foreach (Component c in original.components)
@@ -53,7 +54,7 @@ namespace UnityEngine
                 map[c] = cc;
             }
             foreach (Transform child in original.transform.children)
-                Copy(child.gameObject, map).transform.parent = go.transform;
+                Copy(child.gameObject, go.transform, map);
             return go;
         }
 
