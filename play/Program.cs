@@ -1,6 +1,7 @@
 // The start: runs the game scene from standard input, one line a second of play, or one of the
 // JSON scenes for a file.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 const float frame = 1f / 60;
@@ -28,13 +29,13 @@ Engine.Step(frame);
 string line;
 for (int second = 1; (line = Console.ReadLine()) != null; second++)
 {
-    string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-    if (Array.IndexOf(words, "start") >= 0) Scenes.game.GameStart();
-    if (Array.IndexOf(words, "reload") >= 0) Scenes.game.Reload();
-    if (Array.IndexOf(words, "quit") >= 0) Scenes.game.QuitGame();
+    var words = new HashSet<string>(line.Split(' ', StringSplitOptions.RemoveEmptyEntries));
+    if (words.Contains("start")) Scenes.game.GameStart();
+    if (words.Contains("reload")) Scenes.game.Reload();
+    if (words.Contains("quit")) Scenes.game.QuitGame();
     if (Engine.Quitting) break;
-    if (Array.IndexOf(words, "space") >= 0) Engine.Keys.Add(KeyCode.Space);
-    Engine.Mouse = Engine.MouseDown = Array.IndexOf(words, "click") >= 0;
+    if (words.Contains("space")) Engine.Keys.Add(KeyCode.Space);
+    Engine.Mouse = Engine.MouseDown = words.Contains("click");
     for (int i = 0; i < 60; i++)
     {
         Engine.Step(frame);
