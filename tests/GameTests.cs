@@ -25,15 +25,22 @@ public class GameTests
         for (int i = 0; i < n; i++) Engine.Step(frame);
     }
 
+    // Builds the game scene, runs its first frame and presses the start button.
+    static GameManager Started()
+    {
+        GameManager gm = Load(Scenes.Game);
+        Frames(1);
+        gm.GameStart();
+        return gm;
+    }
+
     // Starts the game with the boulder held back and sets the shown player down on a flat stretch
     // of the middle chunk, which is where it stands.
     static Vector3 OnGround(out GameManager gm)
     {
-        gm = Load(Scenes.Game);
-        Frames(1);
+        gm = Started();
         gm.stoneRail.speed = 0;
         gm.stoneRail.speedAccele = 0;
-        gm.GameStart();
         Frames(120);
         MapManager map = gm.stoneRail.mapManager;
         CubeRender cr = map.currentCubes[map.chunkCount / 2];
@@ -99,9 +106,7 @@ public class GameTests
     [Fact]
     public void TheStartButtonStartsTheBoulderThenShowsThePlayerThenTheCamera()
     {
-        GameManager gm = Load(Scenes.Game);
-        Frames(1);
-        gm.GameStart();
+        GameManager gm = Started();
         MapManager map = gm.stoneRail.mapManager;
         Assert.False(gm.ui.activeSelf);
         Assert.Equal("bgm", gm.mmm.bgm.played);
@@ -228,9 +233,7 @@ public class GameTests
     [Fact]
     public void TheBoulderCatchesAStoppedPlayerAndEndsTheRun()
     {
-        GameManager gm = Load(Scenes.Game);
-        Frames(1);
-        gm.GameStart();
+        GameManager gm = Started();
         Frames(120);
         Rigidbody2D body = gm.player.GetComponent<Rigidbody2D>();
         for (int i = 0; i < 600 && !gm.stoneRail.finishPanel.activeSelf; i++)
@@ -249,9 +252,7 @@ public class GameTests
     [Fact]
     public void ReloadBuildsTheSceneAgainAndQuitEndsTheRun()
     {
-        GameManager gm = Load(Scenes.Game);
-        Frames(1);
-        gm.GameStart();
+        GameManager gm = Started();
         Frames(180);
         gm.Reload();
         GameManager fresh = Scenes.game;
@@ -268,9 +269,7 @@ public class GameTests
     [Fact]
     public void TheCameraFollowsThePlayer()
     {
-        GameManager gm = Load(Scenes.Game);
-        Frames(1);
-        gm.GameStart();
+        GameManager gm = Started();
         Frames(150);
         Assert.NotEqual(gm.stoneRail.mapManager.home.transform.position.x, gm.player.transform.position.x, 1);
         Assert.Equal(gm.player.transform.position, gm.cameraManager.transform.position);
