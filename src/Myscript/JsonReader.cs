@@ -1,4 +1,5 @@
 using UnityEngine;
+using Newtonsoft.Json;
 using System;
 
 namespace Myscript
@@ -17,7 +18,7 @@ namespace Myscript
 
 
 
-            Meshes Map01 = JsonUtility.FromJson<Meshes>(jsonFile.text);
+            Meshes Map01 = JsonConvert.DeserializeObject<Meshes>(jsonFile.text);
 
 
         }
@@ -25,7 +26,7 @@ namespace Myscript
 
 
     /// <summary>
-    /// The attribute lets JsonUtility fill the public meshes field.
+    /// JsonConvert fills the public meshes field and each Mesh's properties.
     /// </summary>
     [Serializable]
         public class Meshes
