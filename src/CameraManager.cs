@@ -4,14 +4,14 @@ using UnityEngine;
 
 public class CameraManager : MonoBehaviour
 {
-    bool follwing;
+    bool following;
     public Transform target;
     public Animator cameraA;
     // Start is called before the first frame update
     void Start()
     {
-        if(!follwing){
-            follwing =true;
+        if(!following){
+            following =true;
         }
     }
 
@@ -25,17 +25,17 @@ public class CameraManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if(follwing){
+        if(following){
             this.transform.position = target.position;
         }
     }
 
     /// <summary>
     /// Nothing shown starts this coroutine; Update already moves the camera onto the target every
-    /// frame while follwing is set.
+    /// frame while following is set.
     /// </summary>
     IEnumerator StartFollowing(){
-        while(follwing){
+        while(following){
             transform.position = target.position;
             yield return new WaitForEndOfFrame();
         }

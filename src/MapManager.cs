@@ -5,7 +5,7 @@ using UnityEngine;
 public class MapManager : MonoBehaviour
 {
     
-    bool startGound;
+    bool startGround;
     public Transform target;
     int currentChunk;
     int subChunkHigh;
@@ -18,14 +18,14 @@ public class MapManager : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        InitCounk();
+        InitChunk();
         StartGame();
     }
 
     public void StartGame(){
-        if(!startGound){
-            startGound = true;
-            StartCoroutine(GoundUpdate());
+        if(!startGround){
+            startGround = true;
+            StartCoroutine(GroundUpdate());
         }
     }
 
@@ -33,18 +33,18 @@ public class MapManager : MonoBehaviour
     /// Chunk chunkCount/2 is treated as the middle; numbering starts at minus half so that middle
     /// chunk sits near x=0.
     /// </summary>
-    public void InitCounk(){
+    public void InitChunk(){
         if(chunkCount >0 ){
-            int JJJ = chunkCount/2;
-            currentChunk = -JJJ;
+            int halfChunk = chunkCount/2;
+            currentChunk = -halfChunk;
             currentCubes = new CubeRender[chunkCount];
             for(int i=0;i<chunkCount;i++){
                 AddCube();
             }
             if(target != null){
                 // The home object and the target are placed on that middle chunk.
-                home.transform.position = currentCubes[JJJ].transform.position + Vector3.up*0.5f + Vector3.forward*0.45f + Vector3.right*0.5f;
-                target.transform.position = currentCubes[JJJ].transform.position + Vector3.up*4 + Vector3.forward*0.5f;
+                home.transform.position = currentCubes[halfChunk].transform.position + Vector3.up*0.5f + Vector3.forward*0.45f + Vector3.right*0.5f;
+                target.transform.position = currentCubes[halfChunk].transform.position + Vector3.up*4 + Vector3.forward*0.5f;
             }
         }
     }
@@ -76,21 +76,21 @@ public class MapManager : MonoBehaviour
         currentChunk += 1;
     }
 
-    IEnumerator GoundUpdate(){
+    IEnumerator GroundUpdate(){
         while(true){
             // The 0.2 s polling adds at most one chunk per tick, so the target always stays past
             // the middle chunk.
             if(target !=null && target.transform.position.x > currentCubes[currentCubes.Length/2].transform.position.x){
                 AddCube();
                 if(chunkCount > 1 && Random.Range(0f, 1f)>0.85f){
-                    GenrateRider();
+                    GenerateRider();
                 }
             }
             yield return new WaitForSeconds(0.2f);
         }
     }
     
-    void GenrateRider(){
+    void GenerateRider(){
         int num = Random.Range(0,riderManagrt.riders.Length);
         // New riders appear 10 units right of the middle chunk and are not parented, so destroying
         // a chunk does not remove them.
