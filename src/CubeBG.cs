@@ -83,11 +83,11 @@ public class CubeBG : MonoBehaviour
                 vcount + 0, vcount + 2, vcount + 3
                 });
             }
-            GameObject gg = new GameObject(name);
-            gg.transform.parent = this.transform;
-            gg.transform.localPosition = localPos;
-            MeshFilter m = gg.AddComponent<MeshFilter>();
-            MeshRenderer mr = gg.AddComponent<MeshRenderer>();
+            GameObject go = new GameObject(name);
+            go.transform.parent = this.transform;
+            go.transform.localPosition = localPos;
+            MeshFilter m = go.AddComponent<MeshFilter>();
+            MeshRenderer mr = go.AddComponent<MeshRenderer>();
             Mesh mes = new Mesh();
             m.mesh = mes;
             mr.material = mater;

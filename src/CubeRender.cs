@@ -146,11 +146,11 @@ public class CubeRender : MonoBehaviour
                 });
             
             }
-            GameObject gg = new GameObject(name);
-            gg.transform.parent = this.transform;
-            gg.transform.localPosition = localPos;
-            MeshFilter m = gg.AddComponent<MeshFilter>();
-            MeshRenderer mr = gg.AddComponent<MeshRenderer>();
+            GameObject go = new GameObject(name);
+            go.transform.parent = this.transform;
+            go.transform.localPosition = localPos;
+            MeshFilter m = go.AddComponent<MeshFilter>();
+            MeshRenderer mr = go.AddComponent<MeshRenderer>();
             Mesh mes = new Mesh();
             m.mesh = mes;
             mr.material = mater;
@@ -172,11 +172,11 @@ public class CubeRender : MonoBehaviour
                 };
             Vector3 heights = 0.1f * Vector3.up;
             Vector3[] Normals =  new Vector3[]{ heights, heights, heights, heights};
-            GameObject gg = new GameObject(name);
-            gg.transform.parent = this.transform;
-            gg.transform.localPosition = localPos;
-            MeshFilter m = gg.AddComponent<MeshFilter>();
-            MeshRenderer mr = gg.AddComponent<MeshRenderer>();
+            GameObject go = new GameObject(name);
+            go.transform.parent = this.transform;
+            go.transform.localPosition = localPos;
+            MeshFilter m = go.AddComponent<MeshFilter>();
+            MeshRenderer mr = go.AddComponent<MeshRenderer>();
             Mesh mes = new Mesh();
             m.mesh = mes;
             mr.material = mater;
@@ -236,7 +236,7 @@ public class CubeRender : MonoBehaviour
         if(Random.Range(0f, 1f)>0.5f){
             int num = Random.Range(0,blocksHighs.Count);
             Vector3 stonePos = transform.position +  Vector3.right*(float)num +Vector3.up*(float)(blocksHighs[num] + 1);
-            GameObject ggg = Object.Instantiate(stone, stonePos, Quaternion.identity, transform);
+            Object.Instantiate(stone, stonePos, Quaternion.identity, transform);
         }
     }
 

@@ -57,11 +57,11 @@ public class MapManager : MonoBehaviour
         Vector3 pos = (float)currentChunk*chunkLenth*Vector3.right + (float)subChunkHigh*Vector3.up;
         GameObject go = Instantiate(block, pos, Quaternion.identity, this.transform);
         CubeRender cr = go.GetComponent<CubeRender>();
-        int num2 = cr.SetChunk(chunkLenth);
+        int lastHigh = cr.SetChunk(chunkLenth);
         cr.GenerateChunk();
         // Stacking the last height keeps each chunk's start in line with where the previous one
         // ended.
-        subChunkHigh += num2;
+        subChunkHigh += lastHigh;
         CubeRender removeCube = currentCubes[0];
         for(int i=0;i<currentCubes.Length;i++){
             if(i<currentCubes.Length - 1){

@@ -44,8 +44,8 @@ public class StoneRail : MonoBehaviour
     public void StartStone(){
         int halfChunk = mapManager.chunkCount/2;
         // Starts one chunk behind the middle chunk, so chunkCount must be at least 2.
-        Vector3 GG = mapManager.currentCubes[halfChunk- 1].transform.position;
-        transform.position = GG + Vector3.up*3f;
+        Vector3 startPos = mapManager.currentCubes[halfChunk- 1].transform.position;
+        transform.position = startPos + Vector3.up*3f;
         start = true;
     }
 
