@@ -100,18 +100,18 @@ public class CubeBG : MonoBehaviour
 
     private void GenerateSingle(Vector3 pos, int num, int bhigh){
         // The dirt column hangs below pos so its top meets the one-unit snowy block placed at pos.
-        GenerateMesh(pos - Vector3.up*(float)bhigh, bhigh, "Dirt" + num.ToString(), dirt);
+        GenerateMesh(pos - Vector3.up*bhigh, bhigh, "Dirt" + num.ToString(), dirt);
         GenerateMesh(pos, 1, "Dirt_snow" + num.ToString(), dirt_snowy);
     }
 
     private void GenerateRow(int Lenth){
         for(int i =0;i<Lenth;i++){
-            GenerateSingle(Vector3.right*i + ((float)blocksHighs[i])*Vector3.up, i, blockhigh);
+            GenerateSingle(Vector3.right*i + blocksHighs[i]*Vector3.up, i, blockhigh);
             // Integer Range excludes the max, so the back row drops subblockDown or subblockDown+1
             // units.
             int randomD = Random.Range(subblockDown,subblockDown+2);
             // Shifted one unit back in z so the lower row draws behind the front row.
-            GenerateSingle(Vector3.right*i + ((float)blocksHighs[i])*Vector3.up + Vector3.down*(float)randomD + Vector3.back, i, subblockHigh);
+            GenerateSingle(Vector3.right*i + blocksHighs[i]*Vector3.up + Vector3.down*randomD + Vector3.back, i, subblockHigh);
         }
     }
 

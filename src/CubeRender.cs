@@ -187,16 +187,16 @@ public class CubeRender : MonoBehaviour
     }
 
     private void GenerateSingle(Vector3 pos, int num, int bhigh){
-        GenerateMesh(pos - Vector3.up*(float)bhigh, bhigh, "Dirt" + num.ToString(), dirt);
+        GenerateMesh(pos - Vector3.up*bhigh, bhigh, "Dirt" + num.ToString(), dirt);
         GenerateMesh(pos, 1, "Dirt_snow" + num.ToString(), dirt_snowy);
         GenerateMeshHead(pos, "snow" + num.ToString(), snow);
     }
 
     private void GenerateRow(int Lenth){
         for(int i =0;i<Lenth;i++){
-            GenerateSingle(Vector3.right*i + ((float)blocksHighs[i])*Vector3.up, i, blockhigh);
+            GenerateSingle(Vector3.right*i + blocksHighs[i]*Vector3.up, i, blockhigh);
             int randomD = Random.Range(subblockDown,subblockDown+2);
-            GenerateSingle(Vector3.right*i + ((float)blocksHighs[i])*Vector3.up + Vector3.down*(float)randomD + Vector3.back, i, subblockHigh);
+            GenerateSingle(Vector3.right*i + blocksHighs[i]*Vector3.up + Vector3.down*randomD + Vector3.back, i, subblockHigh);
         }
     }
 
@@ -235,7 +235,7 @@ public class CubeRender : MonoBehaviour
         // About half of all chunks get one stone, placed on top of a random column.
         if(Random.Range(0f, 1f)>0.5f){
             int num = Random.Range(0,blocksHighs.Count);
-            Vector3 stonePos = transform.position +  Vector3.right*(float)num +Vector3.up*(float)(blocksHighs[num] + 1);
+            Vector3 stonePos = transform.position +  Vector3.right*num +Vector3.up*(blocksHighs[num] + 1);
             Object.Instantiate(stone, stonePos, Quaternion.identity, transform);
         }
     }

@@ -54,7 +54,7 @@ public class MapManager : MonoBehaviour
     /// oldest is destroyed.
     /// </summary>
     void AddCube(){// add a chunk each time
-        Vector3 pos = (float)currentChunk*chunkLenth*Vector3.right + (float)subChunkHigh*Vector3.up;
+        Vector3 pos = currentChunk*chunkLenth*Vector3.right + subChunkHigh*Vector3.up;
         GameObject go = Instantiate(block, pos, Quaternion.identity, this.transform);
         CubeRender cr = go.GetComponent<CubeRender>();
         int lastHigh = cr.SetChunk(chunkLenth);

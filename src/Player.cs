@@ -42,18 +42,14 @@ public class Player : MonoBehaviour
                     transform.localEulerAngles = new Vector3(0, 0, currentR);
                     // Keeps a minimum forward speed of 1 on the ground.
                     if(myrigid.velocity.x<1){
-                        float i = myrigid.velocity.y;
-                        float j = 1;
-                        myrigid.velocity = new Vector2(j, i);
+                        myrigid.velocity = new Vector2(1, myrigid.velocity.y);
                     }
                 }
             }else {
                 // In the air the key is read each frame it is held while the mouse counts only on
                 // the frame of the click; either sets the upward speed to 12.
                 if(Input.GetKey(KeyCode.Space) || Input.GetMouseButtonDown(0)){
-                    float i = myrigid.velocity.x;
-                    float j = 12;
-                    myrigid.velocity = new Vector2(i, j);
+                    myrigid.velocity = new Vector2(myrigid.velocity.x, 12);
                 }
                 
             }
