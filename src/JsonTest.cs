@@ -10,7 +10,7 @@ public class JsonTest : MonoBehaviour
     {
         // JsonUtility, not Newtonsoft, parses this; the JSON needs a top-level "employees" array
         // whose items hold firstName and lastName.
-        Employeeas jsonObject = JsonUtility.FromJson<Employeeas>(jsonFile.text);
+        Employees jsonObject = JsonUtility.FromJson<Employees>(jsonFile.text);
 
         foreach (Employee2 employee2 in jsonObject.employees)
         {
@@ -28,7 +28,7 @@ public class Employee2
 
 }
 [Serializable]
-public class Employeeas
+public class Employees
 {
     public Employee2[] employees;
 
